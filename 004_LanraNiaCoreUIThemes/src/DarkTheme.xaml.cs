@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace LanraNia.Core.UI.Themes
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class DarkTheme : ResourceDictionary
+	{
+		public DarkTheme()
+		{
+			// Loads the XAML colours; without this call the dictionary stays empty.
+			InitializeComponent();
+		}
+	}
+}

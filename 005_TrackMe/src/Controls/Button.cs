@@ -1,0 +1,23 @@
+using System;
+using TrackMe.Helpers;
+using Xamarin.Forms;
+using XF = Xamarin.Forms;
+
+namespace TrackMe.Controls
+{
+    /// <summary>
+    /// Every tap gives a long-press haptic, on top of any other Clicked handlers.
+    /// </summary>
+    public class Button : XF.Button
+    {
+        public Button()
+        {
+            Clicked += ImageButton_Clicked;
+        }
+
+        private void ImageButton_Clicked(object sender, EventArgs e)
+        {
+            VibrationHelper.HapticFeedback(Xamarin.Essentials.HapticFeedbackType.LongPress);
+        }
+    }
+}
