@@ -22,7 +22,7 @@ namespace LanraNia.Core.UI.Themes
                 {
                     switch (theme)
                     {
-                        case Models.Themes.Light:
+                        case Models.Themes.Lite:
                             mergedDictionaries.Add(new LightTheme());
                             break;
 
@@ -30,7 +30,7 @@ namespace LanraNia.Core.UI.Themes
                             mergedDictionaries.Add(new DarkTheme());
                             break;
 
-                        case Models.Themes.SystemDefault:
+                        case Models.Themes.OsTheme:
                             {
                                 // An Unspecified device theme falls back to Light, matching the
                                 // no-argument path below.
@@ -52,7 +52,7 @@ namespace LanraNia.Core.UI.Themes
                 }
                 else
                 {
-                    // A null theme behaves the same as SystemDefault.
+                    // A null theme behaves the same as OsTheme.
                     switch (Xamarin.Essentials.AppInfo.RequestedTheme)
                     {
                         case Xamarin.Essentials.AppTheme.Unspecified:

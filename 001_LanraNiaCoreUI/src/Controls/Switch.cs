@@ -1,4 +1,3 @@
-using LanraNia.Core.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -11,7 +11,7 @@ namespace LanraNia.Core.UI.Services
     public class Request
     {
         private RequestService _api;
-        private string _BaseAddressString = "https://feedback-api.example/api/";
+        private string _BaseAddressString = Environment.GetEnvironmentVariable("FEEDBACK_API_URL") ?? "https://feedback-api.example/api/";
         private string _TempAuthKey = "YOUR_AUTH_KEY";
 
         public Request()

@@ -20,7 +20,7 @@ namespace LanraNia.Core.Helpers
             {
                 // Network failures throw from GetAsync. The status code is not inspected before
                 // the body is read.
-                var response = await (await client.GetAsync("https://api.ipify.org/?format=json"))?.Content?.ReadAsStringAsync();
+                var response = await (await client.GetAsync(System.Environment.GetEnvironmentVariable("IP_LOOKUP_URL") ?? "https://api.ipify.org/?format=json"))?.Content?.ReadAsStringAsync();
 
                 if (!string.IsNullOrEmpty(response))
                 {

@@ -12,6 +12,7 @@ namespace TrackMe.Services
     /// </summary>
     public class Marker
     {
+        [JsonConverter(typeof(PositionConverter))]
         public Position Position { get; set; }
         public MarkerType MarkerType { get; set; }
         public string Info { get; set; }

@@ -3,6 +3,7 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
 using Xamarin.Forms.Xaml;
+using TrackMe.Models;
 using TrackMe.Services;
 using TrackMe.ViewModels;
 
@@ -64,7 +65,7 @@ namespace TrackMe.Views
                                 Label = marker.MarkerType.ToString(),
                                 Position = marker.Position,
                                 Icon = marker.Icon,
-                                ZIndex = marker.MarkerType == MarkerType.Standard ? 0 : 100
+                                ZIndex = marker.MarkerType == MarkerType.Default ? 0 : 100
                             }
                         );
                     }
@@ -92,15 +93,15 @@ namespace TrackMe.Views
                 {
                     foreach (var marker in TrackingService.Current?.TrackingSession?.Markers)
                     {
-                        if (marker.MarkerType != MarkerType.Standard)
+                        if (marker.MarkerType != MarkerType.Default)
                         {
                             map.Pins.Add(
                                 new Pin()
                                 {
-                                    Label = marker.MarkerType == MarkerType.Standard ? "" : marker.MarkerType.ToString(),
+                                    Label = marker.MarkerType == MarkerType.Default ? "" : marker.MarkerType.ToString(),
                                     Position = marker.Position,
                                     Icon = marker.Icon,
-                                    ZIndex = marker.MarkerType == MarkerType.Standard ? 0 : 100
+                                    ZIndex = marker.MarkerType == MarkerType.Default ? 0 : 100
                                 }
                             );
                         }

@@ -48,7 +48,7 @@ namespace TrackMe.Views
                 Placeholder = OutingTracker.TrackingPage_Placeholder_Description,
                 IsVisible = !isAndroid
             };
-            iosEntry.SetBinding(Entry.TextProperty, "Email");
+            iosEntry.SetBinding(Entry.TextProperty, "TrackingDescription");
             iosEntry.SetDynamicResource(Entry.TextColorProperty, "ForegroundColor");
             iosEntry.SetDynamicResource(VisualElement.BackgroundColorProperty, "PageBackgroundColor");
             iosEntry.TextChanged += Entry_TextChanged;
@@ -62,7 +62,7 @@ namespace TrackMe.Views
                 BackgroundColor = Color.Transparent,
                 IsVisible = !isIos
             };
-            androidEntry.SetBinding(Entry.TextProperty, "Email");
+            androidEntry.SetBinding(Entry.TextProperty, "TrackingDescription");
             androidEntry.SetDynamicResource(Entry.TextColorProperty, "ForegroundColor");
             androidEntry.TextChanged += Entry_TextChanged;
             androidEntry.SetDynamicResource(CoreControls.Entry.CursorColorProperty, "Accent");
@@ -217,7 +217,7 @@ namespace TrackMe.Views
         }
 
         /// <summary>
-        /// Both description entries are always created and bound to the same "Email" path; the
+        /// Both description entries are always created and bound to the same "TrackingDescription" path; the
         /// frame's IsVisible picks which one shows, so the two visibility flags must stay
         /// complementary per platform.
         /// </summary>

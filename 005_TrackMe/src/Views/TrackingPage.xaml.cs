@@ -1,12 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TrackMe.ViewModels;
-using LanraNia.Core.UI.Effects;
 using LanraNia.Core.UI;
-using LanraNia.Core.UI.Language;
 using LanraNia.Core.UI.Services;
-using LanraNia.Core.UI.Abstracts;
-using TrackMe.CustomComponents;
 
 namespace TrackMe.Views
 {

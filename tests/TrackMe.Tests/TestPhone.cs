@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using TrackMe.Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TrackMe.Tests
+{
+    /// <summary>
+    /// Starts the app through the host's own start, in a fresh data folder.
+    /// </summary>
+    public static class TestPhone
+    {
+        public static Phone Start(string theme = null)
+        {
+            Environment.SetEnvironmentVariable("TRACKME_DATA", Directory.CreateTempSubdirectory("trackme").FullName);
+            Environment.SetEnvironmentVariable("TRACKME_THEME", theme);
+            Environment.SetEnvironmentVariable("TRACKME_CAMERA_PHOTO", null);
+            return Phone.Start();
+        }
+
+        /// <summary>
+        /// Types each command as a user would, reading the screen first; returns the last screen.
+        /// </summary>
+        public static string Run(this Phone phone, params string[] commands)
+        {
+            foreach (var command in commands)
+            {
+                phone.Screen();
+                phone.Execute(command);
+            }
+
+            return phone.Screen();
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static string RepoFile(string path)
+        {
+            var folder = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(folder.FullName, "TrackMe.slnx")))
+                folder = folder.Parent;
+            return Path.Combine(folder.FullName, path);
+        }
+    }
+}
