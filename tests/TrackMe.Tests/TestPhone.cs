@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Linq;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using TrackMe.Host;
 using Xunit;
 
@@ -33,6 +35,17 @@ namespace TrackMe.Tests
                 phone.Execute(command);
             }
 
+            return phone.Screen();
+        }
+
+        /// <summary>
+        /// Acts on the numbered element whose line holds text, e.g. Do("tap", "button: Start").
+        /// </summary>
+        public static string Do(this Phone phone, string command, string text, string typed = null)
+        {
+            var line = phone.Screen().Split('\n').First(l => l.Contains(text) && l.Contains("["));
+            var number = Regex.Match(line, @"\[(\d+)\]").Groups[1].Value;
+            phone.Execute(typed == null ? $"{command} {number}" : $"{command} {number} {typed}");
             return phone.Screen();
         }
 
