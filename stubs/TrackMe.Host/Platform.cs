@@ -19,16 +19,17 @@ namespace TrackMe.Host
 {
     /// <summary>
     /// The main thread's loop: posted work and BeginInvokeOnMainThread wait here until Pump runs
-    /// them; async void methods count as pending until they end.
+    /// them; async void methods count as pending until they end. Timer ticks run here too but
+    /// don't keep the loop busy.
     /// </summary>
     public class MainLoop : SynchronizationContext
     {
-        private readonly BlockingCollection<Action> _Queue = new BlockingCollection<Action>();
+        private readonly BlockingCollection<(Action Action, bool Tick)> _Queue = new BlockingCollection<(Action, bool)>();
         private int _Operations;
 
         public Thread Thread { get; } = Thread.CurrentThread;
 
-        public override void Post(SendOrPostCallback d, object state) => _Queue.Add(() => d(state));
+        public override void Post(SendOrPostCallback d, object state) => _Queue.Add((() => d(state), false));
 
         public override void Send(SendOrPostCallback d, object state) => d(state);
 
@@ -36,7 +37,7 @@ namespace TrackMe.Host
 
         public override void OperationCompleted() => Interlocked.Decrement(ref _Operations);
 
-        public void Invoke(Action action) => _Queue.Add(action);
+        public void Invoke(Action action, bool tick = false) => _Queue.Add((action, tick));
 
         /// <summary>
         /// Runs queued work until nothing has been queued or pending for a short while.
@@ -47,16 +48,18 @@ namespace TrackMe.Host
             var idleSince = Environment.TickCount64;
             while (Environment.TickCount64 - started < timeoutMilliseconds)
             {
-                if (_Queue.TryTake(out var action, 20))
+                if (_Queue.TryTake(out var item, 20))
                 {
-                    action();
-                    idleSince = Environment.TickCount64;
+                    item.Action();
+                    if (!item.Tick)
+                        idleSince = Environment.TickCount64;
                 }
                 else if (Volatile.Read(ref _Operations) > 0)
                     idleSince = Environment.TickCount64;
                 else if (Environment.TickCount64 - idleSince >= settleMilliseconds)
                     return;
             }
+
         }
     }
 
@@ -126,7 +129,7 @@ namespace TrackMe.Host
             {
                 if (!callback())
                     timer.Dispose();
-            }), null, interval, interval);
+            }, true), null, interval, interval);
         }
 
         public void QuitApplication() { }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Linq;
@@ -58,12 +59,24 @@ namespace TrackMe.Tests
             return port;
         }
 
-        public static string RepoFile(string path)
+        /// <summary>
+        /// Starts a program of stubs/ (built with the tests, in their configuration).
+        /// </summary>
+        public static Process StartStub(string name, string arguments, string prefix = "")
         {
-            var folder = new DirectoryInfo(AppContext.BaseDirectory);
+            var output = new DirectoryInfo(AppContext.BaseDirectory);
+            var folder = output;
             while (!File.Exists(Path.Combine(folder.FullName, "TrackMe.slnx")))
                 folder = folder.Parent;
-            return Path.Combine(folder.FullName, path);
+            var program = Path.Combine(folder.FullName, "stubs", name, "bin", output.Parent.Name, output.Name, name + ".dll");
+
+            var start = new ProcessStartInfo("bash", $"-c \"{prefix} dotnet {program} {arguments}\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            return Process.Start(start);
         }
     }
 }
