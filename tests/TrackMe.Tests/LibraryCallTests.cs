@@ -109,7 +109,10 @@ namespace TrackMe.Tests
             var phone = TestPhone.Start();
             var model = new CoreViewModel();
 
-            Assert.Contains("=== BusyPopup", Show(phone, () => { model.ShowBusyPopup(); return Task.CompletedTask; }));
+            model.Busy("Saving track");
+            var busy = Show(phone, () => { model.ShowBusyPopup(); return Task.CompletedTask; });
+            Assert.Contains("=== BusyPopup", busy);
+            Assert.Contains("\n        Saving track\n        (busy)\n", busy);
             Assert.Contains("=== StartPage", Show(phone, () => { model.CloseBusyPopup(); return Task.CompletedTask; }));
 
             var test = Show(phone, () => { model.TestPopupCommand.Execute(null); return Task.CompletedTask; });

@@ -183,7 +183,7 @@ namespace LanraNia.Core.UI.ViewModels
 
         public void ShowBusyPopup()
         {
-            _BusyPopup = new BusyPopup();
+            _BusyPopup = new BusyPopup { BindingContext = this };
             // The push is not awaited, so this returns before the popup is shown.
             PopupNavigation.Instance.PushAsync(_BusyPopup, true);
         }
