@@ -88,7 +88,8 @@ namespace TrackMe.Tests
         [Fact]
         public void WithoutANetworkItSaysSo()
         {
-            var host = TestPhone.StartStub("TrackMe.Host", "", "unshare -n");
+            Environment.SetEnvironmentVariable("TRACKME_DATA", Directory.CreateTempSubdirectory("trackme").FullName);
+            var host = TestPhone.StartStub("TrackMe.Host", "", "unshare -rn");
             host.StandardInput.Write("open 4\ntap 1\ntap 3\ntype 2 Offline\ntap 4\nquit\n");
             host.StandardInput.Close();
             var output = host.StandardOutput.ReadToEnd();
