@@ -12,12 +12,10 @@ namespace Plugin.Geolocator.Abstractions
         {
             Latitude = latitude;
             Longitude = longitude;
-            Timestamp = DateTimeOffset.Now;
         }
 
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public DateTimeOffset Timestamp { get; set; }
     }
 
     public class PositionEventArgs : EventArgs

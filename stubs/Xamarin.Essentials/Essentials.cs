@@ -139,23 +139,16 @@ namespace Xamarin.Essentials
         public FileResult(string fullPath)
         {
             FullPath = fullPath;
-            FileName = Path.GetFileName(fullPath);
         }
 
         public string FullPath { get; }
-
-        public string FileName { get; }
     }
 
-    public class MediaPickerOptions
-    {
-        public string Title { get; set; }
-    }
 
     /// <summary>The camera: copies the picture named by TRACKME_CAMERA_PHOTO, or null (cancelled) when unset.</summary>
     public static class MediaPicker
     {
-        public static Task<FileResult> CapturePhotoAsync(MediaPickerOptions options = null)
+        public static Task<FileResult> CapturePhotoAsync()
         {
             var source = Environment.GetEnvironmentVariable("TRACKME_CAMERA_PHOTO");
             if (string.IsNullOrEmpty(source))

@@ -49,26 +49,20 @@ namespace Xamarin.Forms.GoogleMaps
         public static MapSpan FromCenterAndRadius(Position center, Distance radius) => new MapSpan(center, radius);
     }
 
-    /// <summary>Remembers what the icon was made from.</summary>
     public class BitmapDescriptor
     {
-        internal BitmapDescriptor(string description)
+        internal BitmapDescriptor()
         {
-            Description = description;
         }
-
-        public string Description { get; }
-
-        public override string ToString() => Description;
     }
 
     public static class BitmapDescriptorFactory
     {
-        public static BitmapDescriptor DefaultMarker(Color color) => new BitmapDescriptor("default " + color.ToHex());
+        public static BitmapDescriptor DefaultMarker(Color color) => new BitmapDescriptor();
 
-        public static BitmapDescriptor FromBundle(string bundleName) => new BitmapDescriptor("bundle " + bundleName);
+        public static BitmapDescriptor FromBundle(string bundleName) => new BitmapDescriptor();
 
-        public static BitmapDescriptor FromStream(Stream stream) => new BitmapDescriptor("stream of " + stream.Length + " bytes");
+        public static BitmapDescriptor FromStream(Stream stream) => new BitmapDescriptor();
     }
 
     public class Pin
@@ -91,22 +85,10 @@ namespace Xamarin.Forms.GoogleMaps
 
     public class MapClickedEventArgs : EventArgs
     {
-        public MapClickedEventArgs(Position point)
-        {
-            Point = point;
-        }
-
-        public Position Point { get; }
     }
 
     public class MapLongClickedEventArgs : EventArgs
     {
-        public MapLongClickedEventArgs(Position point)
-        {
-            Point = point;
-        }
-
-        public Position Point { get; }
     }
 
     public class Map : View

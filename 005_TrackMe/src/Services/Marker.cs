@@ -12,7 +12,6 @@ namespace TrackMe.Services
     /// </summary>
     public class Marker
     {
-        [JsonConverter(typeof(PositionConverter))]
         public Position Position { get; set; }
         public MarkerType MarkerType { get; set; }
         public string Info { get; set; }
