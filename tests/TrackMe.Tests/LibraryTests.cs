@@ -28,6 +28,9 @@ namespace TrackMe.Tests
             Assert.Equal("walk", loaded.Name);
             Assert.Equal(3, loaded.Count);
             Assert.Throws<FileNotFoundException>(() => JsonFile.Load<Sample>(path + ".missing"));
+            Assert.Throws<InvalidCastException>(() => JsonFile.Create<Sample>(path, (object)"walk"));
+            Assert.Equal("walk", JsonFile.Load<Sample>(path).Name);
+            Assert.Throws<DirectoryNotFoundException>(() => JsonFile.Create<Sample>(Path.Combine(path + ".missing", "sample.json"), new Sample()));
         }
 
         [Fact]

@@ -78,13 +78,20 @@ namespace TrackMe.Tests
         }
 
         [Fact]
-        public void BackIsRefusedWhileTracking()
+        public void BackIsRefusedWhileTrackingAndAnUnsavedOutingStaysOpen()
         {
             var phone = StartTracking();
 
             Assert.Contains("button: Stop", phone.Run("back"));
 
+            var file = Path.Combine(TrackingService.HistoryFolder, $"{TrackingService.Current.TrackingSession.StartTime:yyyyMMdd-HHmmss-fff}.json");
+            Directory.CreateDirectory(file);
+            Assert.Contains("There was an Application Exception", phone.Do("tap", "button: Stop"));
+            Assert.Contains("button: Stop", phone.Do("tap", "button: OK"));
+
+            Directory.Delete(file);
             phone.Do("tap", "button: Stop");
+            Assert.True(File.Exists(file));
             Assert.Contains("tap: Quick Track", phone.Run("back"));
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Input;
+using LanraNia.Core.UI.Services;
 using LanraNia.Core.UI.ViewModels;
 using Plugin.Geolocator.Abstractions;
 using TrackMe.Models;
@@ -121,7 +122,16 @@ namespace TrackMe.ViewModels
         {
             _Tracking.GPS.PositionChanged -= GPS_PositionChanged;
             await _Tracking.GPS.StopListening();
-            _Tracking.Stop();
+            try
+            {
+                _Tracking.Stop();
+            }
+            catch (Exception)
+            {
+                // Not saved: the outing stays open, so Stop can be tapped again.
+                await PopUpMessages.Exception();
+                return;
+            }
             IsTracking = false;
         });
 

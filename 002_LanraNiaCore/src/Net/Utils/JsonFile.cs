@@ -16,8 +16,7 @@ namespace LanraNia.Core.Net.Utils
         /// <typeparam name="T">The 1st type parameter.</typeparam>
         public static T Load<T>(string filename)
         {
-            // Throws if the file is missing or unreadable. Load does not catch errors, unlike
-            // Create.
+            // Throws if the file is missing or unreadable; like Create, Load does not catch errors.
             using (StreamReader file = new StreamReader(filename))
             {
                 T obj = JsonConvert.DeserializeObject<T>(file.ReadToEnd());
@@ -35,21 +34,13 @@ namespace LanraNia.Core.Net.Utils
         /// <typeparam name="T">The 1st type parameter.</typeparam>
         public static void Create<T>(string filePath, object obj)
         {
-            try
-            {
-                // CreateText creates or truncates the file before serializing, so if serializing
-                // fails the file is left empty.
-                using (StreamWriter file = File.CreateText(filePath))
-                {
-                    // Throws InvalidCastException when obj is not a T, and the catch below absorbs
-                    // it.
-                    string data = JsonConvert.SerializeObject((T)obj, Formatting.Indented);
+            // Serializes before CreateText truncates the file, so a failed cast (obj is not a T) or
+            // serialization leaves the file as it was; errors reach the caller.
+            string data = JsonConvert.SerializeObject((T)obj, Formatting.Indented);
 
-                    file.Write(data);
-                }
-            }
-            catch (Exception)
+            using (StreamWriter file = File.CreateText(filePath))
             {
+                file.Write(data);
             }
         }
 
@@ -62,17 +53,11 @@ namespace LanraNia.Core.Net.Utils
         /// <typeparam name="T">The 1st type parameter.</typeparam>
         public static void Create<T>(string filePath, T obj)
         {
-            try
-            {
-                using (StreamWriter file = File.CreateText(filePath))
-                {
-                    string data = JsonConvert.SerializeObject(obj, Formatting.Indented);
+            string data = JsonConvert.SerializeObject(obj, Formatting.Indented);
 
-                    file.Write(data);
-                }
-            }
-            catch (Exception)
+            using (StreamWriter file = File.CreateText(filePath))
             {
+                file.Write(data);
             }
         }
     }
