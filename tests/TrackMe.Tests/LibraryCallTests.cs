@@ -145,6 +145,14 @@ namespace TrackMe.Tests
         }
 
         [Fact]
+        public void SwitchTakesItsOffColourFromABinding()
+        {
+            var control = new LanraNia.Core.UI.Controls.Switch { BindingContext = new { Colour = Color.Red } };
+            control.SetBinding(LanraNia.Core.UI.Controls.Switch.OffColorProperty, "Colour");
+            Assert.Equal(Color.Red, control.OffColor);
+        }
+
+        [Fact]
         public void EachExamplePopupOpensAndCloses()
         {
             var phone = TestPhone.Start();

@@ -11,7 +11,7 @@ namespace LanraNia.Core.UI.Controls
         /// <summary>
         /// Default value is null and the binding is two-way.
         /// </summary>
-        public static readonly BindableProperty CursorColorProperty = BindableProperty.Create(nameof(CursorColor), typeof(Color), typeof(Entry), null, BindingMode.TwoWay);
+        public static readonly BindableProperty CursorColorProperty = BindableProperty.Create(nameof(CursorColor), typeof(Color), typeof(Editor), null, BindingMode.TwoWay);
 
         public Color CursorColor
         {

@@ -10,9 +10,10 @@ namespace LanraNia.Core.UI.Controls
     {
         public static readonly BindableProperty OffColorProperty = BindableProperty.Create(nameof(OffColor), typeof(Color), typeof(Switch), null, BindingMode.TwoWay);
 
-        /// <summary>
-        /// This is an auto-property, so values set here are not written to OffColorProperty.
-        /// </summary>
-        public Color OffColor { set; get; }
+        public Color OffColor
+        {
+            set { SetValue(OffColorProperty, value); }
+            get { return (Color)GetValue(OffColorProperty); }
+        }
     }
 }

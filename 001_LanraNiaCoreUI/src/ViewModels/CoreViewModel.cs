@@ -201,8 +201,14 @@ namespace LanraNia.Core.UI.ViewModels
         public async Task RunMethod(Task action)
         {
             IsBusy = true;
-            await action;
-            IsBusy = false;
+            try
+            {
+                await action;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
         #endregion *****************************************************************************
     }
