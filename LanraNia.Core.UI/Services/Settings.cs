@@ -22,40 +22,40 @@ namespace LanraNia.Core.UI.Services
             {
                 // T needs a public parameterless constructor; that instance is returned when
                 // nothing is stored or the JSON deserializes to null.
-                T task1 = (T)System.Activator.CreateInstance(typeof(T));
+                T settings = (T)System.Activator.CreateInstance(typeof(T));
                 if (Preferences.ContainsKey(SettingsKey))
                 {
                     string jsonSettings = Preferences.Get(SettingsKey, string.Empty);
                     if (!string.IsNullOrEmpty(jsonSettings))
                     {
                         // Malformed JSON throws here instead of falling back to the default.
-                        T local1 = JsonConvert.DeserializeObject<T>(jsonSettings);
-                        if (local1 != null)
+                        T storedSettings = JsonConvert.DeserializeObject<T>(jsonSettings);
+                        if (storedSettings != null)
                         {
-                            task1 = local1;
+                            settings = storedSettings;
                         }
                     }
                 }
-                return task1;
+                return settings;
             });
         }
 
         public static T GetData<T>()
         {
-            T task1 = (T)System.Activator.CreateInstance(typeof(T));
+            T settings = (T)System.Activator.CreateInstance(typeof(T));
             if (Preferences.ContainsKey(SettingsKey))
             {
                 string jsonSettings = Preferences.Get(SettingsKey, string.Empty);
                 if (!string.IsNullOrEmpty(jsonSettings))
                 {
-                    T local1 = JsonConvert.DeserializeObject<T>(jsonSettings);
-                    if (local1 != null)
+                    T storedSettings = JsonConvert.DeserializeObject<T>(jsonSettings);
+                    if (storedSettings != null)
                     {
-                        task1 = local1;
+                        settings = storedSettings;
                     }
                 }
             }
-            return task1;
+            return settings;
         }
 
         public static Task SaveDataAsync<T>(T data)
@@ -69,7 +69,6 @@ namespace LanraNia.Core.UI.Services
                     if (!string.IsNullOrEmpty(jsonSettings))
                     {
                         Preferences.Set(SettingsKey, jsonSettings);
-                        string ignore = Preferences.Get(SettingsKey, string.Empty);
                     }
                 }
             });
@@ -83,7 +82,6 @@ namespace LanraNia.Core.UI.Services
                 if (!string.IsNullOrEmpty(jsonSettings))
                 {
                     Preferences.Set(SettingsKey, jsonSettings);
-                    string ignore = Preferences.Get(SettingsKey, string.Empty);
                 }
             }
         }
