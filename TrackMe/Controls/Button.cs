@@ -12,10 +12,10 @@ namespace TrackMe.Controls
     {
         public Button()
         {
-            Clicked += ImageButton_Clicked;
+            Clicked += Button_Clicked;
         }
 
-        private void ImageButton_Clicked(object sender, EventArgs e)
+        private void Button_Clicked(object sender, EventArgs e)
         {
             VibrationHelper.HapticFeedback(Xamarin.Essentials.HapticFeedbackType.LongPress);
         }
