@@ -57,34 +57,38 @@ namespace TrackMe.Controls
 
         private static void OnActiveColorChanged(BindableObject bindable, object oldValue, object newValue)
         {
+            var button = (ImageButton)bindable;
+
             // Color and bool are value types, so a boxed new value is never null here and this
             // check always passes.
             if (newValue != null)
             {
-                if (((ImageButton)bindable).Active == true)
+                if (button.Active)
                 {
-                    ((ImageButton)bindable).BorderColor = (Color)newValue;
+                    button.BorderColor = (Color)newValue;
                 }
                 else
                 {
-                    ((ImageButton)bindable).BorderColor = Color.Transparent;
+                    button.BorderColor = Color.Transparent;
                 }
             }
         }
 
         private static void OnActiveChanged(BindableObject bindable, object oldValue, object newValue)
         {
+            var button = (ImageButton)bindable;
+
             if (newValue != null)
             {
                 // Reads the property instead of newValue; inside the callback both already hold
                 // the new state.
-                if (((ImageButton)bindable).Active == true)
+                if (button.Active)
                 {
-                    ((ImageButton)bindable).BorderColor = ((ImageButton)bindable).ActiveColor;
+                    button.BorderColor = button.ActiveColor;
                 }
                 else
                 {
-                    ((ImageButton)bindable).BorderColor = Color.Transparent;
+                    button.BorderColor = Color.Transparent;
                 }
             }
         }
