@@ -116,7 +116,7 @@ namespace LanraNia.Core.UI.ViewModels
                 }
                 else { await PopUpMessages.MissingInfo(); }
             }
-            catch (Exception exc)
+            catch (Exception)
             {
                 await PopUpMessages.Exception();
             }

@@ -18,11 +18,11 @@ namespace TrackMe.Helpers
             {
                 Vibration.Vibrate(time);
             }
-            catch (FeatureNotSupportedException fnsEx)
+            catch (FeatureNotSupportedException)
             {
                 // Feature not supported on device
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Other error has occurred.
             }
@@ -38,11 +38,11 @@ namespace TrackMe.Helpers
             {
                 Xamarin.Essentials.HapticFeedback.Perform(feedbackType);
             }
-            catch (FeatureNotSupportedException fnsEx)
+            catch (FeatureNotSupportedException)
             {
                 // Feature not supported on device
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Other error has occurred.
             }
