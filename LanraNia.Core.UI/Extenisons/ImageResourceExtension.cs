@@ -21,9 +21,7 @@ namespace LanraNia.Core.UI.Extenisons
 
             // Looks in the assembly that calls ProvideValue, so Source must be the full manifest
             // resource name in that assembly.
-            ImageSource image = ImageSource.FromResource(Source, Assembly.GetCallingAssembly());
-            this.Source = Source;
-            return image;
+            return ImageSource.FromResource(Source, Assembly.GetCallingAssembly());
         }
     }
 }

@@ -40,7 +40,6 @@ namespace LanraNia.Core.UI.Helpers
                 // holds the images.
                 _SharedImage._Assembly = Assembly.GetCallingAssembly();
                 _SharedImage._ResourceNames = _SharedImage._Assembly.GetManifestResourceNames()
-                    .Select(x => x)
                     .ToList();
             }
         }
@@ -58,7 +57,7 @@ namespace LanraNia.Core.UI.Helpers
         public Stream GetStream(string fileName)
         {
             var resourceName = _ResourceNames.FirstOrDefault(x => x.EndsWith(fileName));
-            return _SharedImage._Assembly.GetManifestResourceStream(resourceName);
+            return _Assembly.GetManifestResourceStream(resourceName);
         }
     }
 }

@@ -19,9 +19,7 @@ namespace LanraNia.Core.Net.Utils
             // Throws if the file is missing or unreadable; like Create, Load does not catch errors.
             using (StreamReader file = new StreamReader(filename))
             {
-                T obj = JsonConvert.DeserializeObject<T>(file.ReadToEnd());
-
-                return obj;
+                return JsonConvert.DeserializeObject<T>(file.ReadToEnd());
             }
         }
 
