@@ -76,15 +76,15 @@ namespace LanraNia.Core.UI.Themes
         {
             // If no implementation is resolved, registering and resolving again is tried once; a
             // second null skips the colour change.
-            var _platformSpecific = DependencyService.Get<IStatusBarPlatformSpecific>();
-            if (_platformSpecific == null)
+            var platformSpecific = DependencyService.Get<IStatusBarPlatformSpecific>();
+            if (platformSpecific == null)
             {
                 DependencyService.Register<IStatusBarPlatformSpecific>();
-                _platformSpecific = DependencyService.Get<IStatusBarPlatformSpecific>();
+                platformSpecific = DependencyService.Get<IStatusBarPlatformSpecific>();
             }
-            if (_platformSpecific != null)
+            if (platformSpecific != null)
             {
-                _platformSpecific.SetStatusBarColor(ColorHelper.FromMergedResourceDictionary("StatusBarColor"));
+                platformSpecific.SetStatusBarColor(ColorHelper.FromMergedResourceDictionary("StatusBarColor"));
             }
         }
     }
