@@ -57,7 +57,7 @@ namespace TrackMe.Views
             {
                 if (trackingSession?.Markers.Count > 0)
                 {
-                    foreach (var marker in trackingSession?.Markers)
+                    foreach (var marker in trackingSession.Markers)
                     {
                         map.Pins.Add(
                             new Pin()
@@ -74,7 +74,7 @@ namespace TrackMe.Views
                     {
                         map.MoveToRegion(
                             MapSpan.FromCenterAndRadius(
-                                new Position(firstPosition.Value.Latitude, firstPosition.Value.Longitude),
+                                firstPosition.Value,
                                 Distance.FromMeters(100)
                             )
                         );
@@ -91,7 +91,7 @@ namespace TrackMe.Views
                 var markers = TrackingService.Current?.TrackingSession?.Markers;
                 if (markers?.Count > 0)
                 {
-                    foreach (var marker in TrackingService.Current?.TrackingSession?.Markers)
+                    foreach (var marker in markers)
                     {
                         if (marker.MarkerType != MarkerType.Default)
                         {
@@ -106,10 +106,10 @@ namespace TrackMe.Views
                             );
                         }
                     }
-                    var firstPosition = markers.LastOrDefault().Position;
+                    var lastPosition = markers.LastOrDefault().Position;
                     map.MoveToRegion(
                         MapSpan.FromCenterAndRadius(
-                            new Position(firstPosition.Latitude, firstPosition.Longitude),
+                            lastPosition,
                             Distance.FromMeters(100)
                         )
                     );
@@ -136,7 +136,7 @@ namespace TrackMe.Views
 
         private void GPS_PositionChanged(object sender, Plugin.Geolocator.Abstractions.PositionEventArgs e)
         {
-            Xamarin.Forms.GoogleMaps.Position position = new Xamarin.Forms.GoogleMaps.Position(e.Position.Latitude, e.Position.Longitude);
+            var position = new Position(e.Position.Latitude, e.Position.Longitude);
 
             m_ViewModel.CurrentPosition = position;
 
